@@ -549,8 +549,7 @@ public partial class RMScript : RandomMap
         var failID = CreateTrigger("UtilsFlagFailed" + _flagId, false, false);
         SetTriggerPriority(4);
         TriggerCondition_QuestVarCheck(t1 + "LeftArea", "==", 1);
-        // The literal quest var "ObjectiveName" is checked here, not the objectiveName parameter.
-        TriggerCondition_QuestVarCheck("ObjectiveName", "==", 0);
+        TriggerCondition_QuestVarCheck(objectiveName, "==", 0);
         TriggerEffect_ArmyKill(1, iArmy1);
         TriggerEffect_Convert(unitId, 0);
         TriggerEffect_QuestVarSet(t1, 0);

@@ -469,9 +469,7 @@ public partial class RMScript : RandomMap
 
 		if (MaintainCount > 0)
 		{
-			// The test here is "<=", unlike the at-location camp. With MaintainCount 5 a spawn
-			// still fires at 5 units, so the count can reach 6.
-			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+			TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
 		}
 
 		if (!string.IsNullOrEmpty(strReqQuestVar))

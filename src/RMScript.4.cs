@@ -647,9 +647,8 @@ public override void Main()
 
   private void PostInitSetup()
   {
-    // The elite flag is read from "bIsELITE", unlike the other two keys.
     bool bIsREPEAT = VariableGet("IsREPEAT", false);
-    bool bIsELITE = VariableGet("bIsELITE", false);
+    bool bIsELITE = VariableGet("IsELITE", false);
     bool bIsLEGENDARY = VariableGet("IsLEGENDARY", false);
 
     Info("MAP SETTINGS: bIsREPEAT:[" + bIsREPEAT + "], bIsELITE:[" + bIsELITE + "], bIsLEGENDARY:[" + bIsLEGENDARY + "], region:[" + region + "]");
@@ -702,15 +701,13 @@ public override void Main()
     UtilsFlagsObjectives("Quest_Area_B", "FlagB", 3771);
     UtilsFlagsObjectives("Quest_Area_C", "FlagC", 3770);
 
-    // UtilsCH_GetAgeTechID is called with 1 for age II and 2 for age III, as the existing comments
-    // label them.
     if (bCoop)
     {
       // Age up the coop player
-      int techID = UtilsCH_GetAgeTechID(CoopPlayer, 1); // age II
+      int techID = UtilsCH_GetAgeTechID(CoopPlayer, 2); // age II
       CreateTrigger("CoopAge3", true, true, false, 4, false, false);
       TriggerEffect_SetTechStatus(CoopPlayer, techID, (int)TECH_STATUS.TECH_STATUS_ACTIVE);
-      techID = UtilsCH_GetAgeTechID(CoopPlayer, 2); // age III
+      techID = UtilsCH_GetAgeTechID(CoopPlayer, 3); // age III
       TriggerEffect_SetTechStatus(CoopPlayer, techID, (int)TECH_STATUS.TECH_STATUS_ACTIVE);
     }
     else
