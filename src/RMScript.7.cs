@@ -6,7 +6,7 @@ public partial class RMScript : RandomMap
 
     /// <summary>
     /// Draws a unit of the player's civilization for the stage. Aegyptus draws as Egypt and Palace
-    /// Greece as Greece. Units are drawn as trained, so no siege is added for automatic buildings.
+    /// Greece as Greece. Without automatic buildings, so only from the stage's own pools.
     /// </summary>
     private string GetRandomUnit(int playerId, EnumGameOfUnit stage)
     {

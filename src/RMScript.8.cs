@@ -106,6 +106,8 @@ public partial class RMScript : RandomMap
                     UtilsCH_Unit(p + "Cav_Raider", 1, FactorySubType.CAV01, UnitClassType.Cavalry, UnitAttackInfo.Melee),
                     UtilsCH_Unit(p + "Cav_Rider", 1, FactorySubType.CAV02, UnitClassType.Cavalry, UnitAttackInfo.Melee)
                 };
+            case eCivType.Civ_Greek:
+            case eCivType.Civ_PalaceGreece:
             default:
                 return new List<UnitTechInfo>
                 {

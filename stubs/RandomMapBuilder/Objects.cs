@@ -12,7 +12,6 @@ namespace RandomMapBuilder
 
     public enum TECH_STATUS
     {
-        TECH_STATUS_UNOBTAINABLE = 0,
         TECH_STATUS_OBTAINABLE = 1,
         TECH_STATUS_ACTIVE = 2,
     }
