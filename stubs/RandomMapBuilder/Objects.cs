@@ -1,6 +1,7 @@
 // Stand-in for the game's random-map engine (not the engine itself): areas, object definitions,
 // groupings, classes and constraints. Placing records units at the given place or the area's place.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace RandomMapBuilder
 {
@@ -92,10 +93,29 @@ namespace RandomMapBuilder
         public void Build() => Host.BuiltAreas.Add(this);
     }
 
-    public class ObjectDef
+    /// <summary>What can be placed: each call records the units at the place it names.</summary>
+    public abstract class Placeable
+    {
+        public string Name;
+
+        protected abstract IEnumerable<string> UnitsToPlace { get; }
+
+        public void PlaceAtLoc(int player, float xFraction, float zFraction, int count) =>
+            Place("PlaceAtLoc", player, RandomMap.XFractionToMeters(xFraction), RandomMap.ZFractionToMeters(zFraction), count);
+        public void PlaceInArea(int player, Area area, int count) => Place("PlaceInArea", player, area.X, area.Z, count);
+        public void PlaceAtAreaLoc(int player, Area area, int count) => Place("PlaceAtAreaLoc", player, area.X, area.Z, count);
+
+        void Place(string how, int player, float x, float z, int count)
+        {
+            for (int i = 0; i < count; i++)
+                foreach (string unit in UnitsToPlace)
+                    Host.Units.Add(new PlacedUnit { Id = Host.Units.Count + 1, Player = player, Def = Name, Unit = unit, How = how, X = x, Z = z });
+        }
+    }
+
+    public class ObjectDef : Placeable
     {
         public int mID;
-        public string Name;
         public List<(string Unit, int Count, float ClusterDistance)> Items = new List<(string, int, float)>();
         public List<Class> Classes = new List<Class>();
         public List<Constraint> Constraints = new List<Constraint>();
@@ -126,26 +146,14 @@ namespace RandomMapBuilder
         public void SetMinDistance(float distance) => MinDistance = distance;
         public void SetMaxDistance(float distance) => MaxDistance = distance;
 
-        public void PlaceAtLoc(int player, float xFraction, float zFraction, int count) =>
-            Place("PlaceAtLoc", player, RandomMap.XFractionToMeters(xFraction), RandomMap.ZFractionToMeters(zFraction), count);
-        public void PlaceInArea(int player, Area area, int count) => Place("PlaceInArea", player, area.X, area.Z, count);
-        public void PlaceAtAreaLoc(int player, Area area, int count) => Place("PlaceAtAreaLoc", player, area.X, area.Z, count);
-
-        void Place(string how, int player, float x, float z, int count)
-        {
-            for (int i = 0; i < count; i++)
-                foreach (var item in Items)
-                    for (int n = 0; n < item.Count; n++)
-                        Host.Units.Add(new PlacedUnit { Id = Host.Units.Count + 1, Player = player, Def = Name, Unit = item.Unit, How = how, X = x, Z = z });
-        }
+        protected override IEnumerable<string> UnitsToPlace => Items.SelectMany(item => Enumerable.Repeat(item.Unit, item.Count));
 
         /// <summary>The id of the first unit this definition placed for the player, or -1.</summary>
         public int GetUnitPlacedOfPlayer(int player) => Host.Units.Find(u => u.Def == Name && u.Player == player)?.Id ?? -1;
     }
 
-    public class Grouping
+    public class Grouping : Placeable
     {
-        public string Name;
         public string Data;
         public bool PlaceOffMapOK;
         public GroupingRotationType RotationType;
@@ -161,15 +169,6 @@ namespace RandomMapBuilder
         public void SetRotateUnitOrientations(bool rotate) => RotateUnitOrientations = rotate;
         public void AddConstraint(Constraint constraint) => Constraints.Add(constraint);
 
-        public void PlaceAtLoc(int player, float xFraction, float zFraction, int count) =>
-            Place("PlaceAtLoc", player, RandomMap.XFractionToMeters(xFraction), RandomMap.ZFractionToMeters(zFraction), count);
-        public void PlaceAtAreaLoc(int player, Area area, int count) => Place("PlaceAtAreaLoc", player, area.X, area.Z, count);
-        public void PlaceInArea(int player, Area area, int count) => Place("PlaceInArea", player, area.X, area.Z, count);
-
-        void Place(string how, int player, float x, float z, int count)
-        {
-            for (int i = 0; i < count; i++)
-                Host.Units.Add(new PlacedUnit { Id = Host.Units.Count + 1, Player = player, Def = Name, Unit = Data, How = how, X = x, Z = z });
-        }
+        protected override IEnumerable<string> UnitsToPlace => new[] { Data };
     }
 }
