@@ -713,10 +713,12 @@ public partial class RMScript : RandomMap
         foreach (var r in _allocations)
         {
             waveId ++;
-            // This clears the wave flag only when the objective is complete and the shared didfail
-            // var is also set.
+            // The wave flag clears when the objective is complete, or when the building is lost.
             CreateTrigger(t + "ConditionWave" + waveId, true, true, true, 4, false, true);
             TriggerCondition_QuestVarCheck(objectiveName, "==", 1);
+            TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
+            
+            CreateTrigger(t + "Condition2Wave" + waveId, true, true, true, 4, false, true);
             TriggerCondition_QuestVarCheck("didfail", "==", 1);
             TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
             

@@ -404,6 +404,7 @@ public partial class RMScript : RandomMap
 
 		int targetLocTriggerID = -1;
 		int spawnTriggerID = -1;
+		int loopLocTriggerID = -1;
 		int deployArmyID = nPredefinedArmyID;
 		int spawnArmyID = -1;
 
@@ -447,16 +448,15 @@ public partial class RMScript : RandomMap
 		{
 			if (bForceArmy)
 			{
-				// This loop trigger's ID is not kept, and its timer is fixed at 19 rather than
-				// taken from a parameter. The move trigger below is created without a reference to
-				// it.
-				CreateTrigger(PREFIX + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
+				// The loop trigger's timer is fixed at 19 rather than taken from a parameter. Its ID
+				// is passed to the move trigger below.
+				loopLocTriggerID = CreateTrigger(PREFIX + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
 				TriggerCondition_Timer(19f);
 				TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, kTRUE);
 			}
 
 			targetLocTriggerID = CreateTrigger(PREFIX + m_CurrentCampIndex + "_TRIGGER_MOVE", false, false);
-			TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, kTRUE);
+			TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, kTRUE, loopLocTriggerID);
 		}
 
 		spawnTriggerID = CreateTrigger(PREFIX + m_CurrentCampIndex + "_TRIGGER_SPAWN", true, false, true);

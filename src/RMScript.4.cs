@@ -674,7 +674,7 @@ public override void Main()
     // Co-op mode is decided only by whether the co-op slot is human.
     bool bCoop = IsPlayerHuman(CoopPlayer); // a player is playing in the coop team
 
-    if (bCoop)
+    if (!bCoop)
     {
       Info("PLAYER INFO: MainPlayerID:[" + MainPlayer + "]");
     }
@@ -714,10 +714,10 @@ public override void Main()
     {
       // Give extra resources for solo players
       CreateTrigger("ExtraSolo", true, true, false, 4, false, false);
-      TriggerEffect_GrantResources(1, "food", 1500);
-      TriggerEffect_GrantResources(1, "wood", 1500);
-      TriggerEffect_GrantResources(1, "gold", 1500);
-      TriggerEffect_GrantResources(1, "stone", 1500);
+      TriggerEffect_GrantResources(MainPlayer, "food", 1500);
+      TriggerEffect_GrantResources(MainPlayer, "wood", 1500);
+      TriggerEffect_GrantResources(MainPlayer, "gold", 1500);
+      TriggerEffect_GrantResources(MainPlayer, "stone", 1500);
     }
 
     if (bIsLEGENDARY)

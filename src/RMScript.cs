@@ -192,9 +192,9 @@ public partial class RMScript : RandomMap
             area.SetWarnFailure(false);
             area.SetQuest(true);
             area.Build();
-            // Keyed by the player index, which PlaceExternalObjects looks up by area name to force
-            // centered placement.
-            this.SetQuestTargetPlaceAtCenter("Player" + (object)iPlayer, true);
+            // Keyed by the area's name, which PlaceExternalObjects looks up to force centered
+            // placement.
+            this.SetQuestTargetPlaceAtCenter("Player" + (object)(num - 1), true);
         }
     }
 

@@ -43,6 +43,12 @@ public class JobTests
         PlacedUnit camp = Host.Units.Single(u => u.Def == "PersianCamp");
         Assert.Equal(("Camp_Persian", 3, 200f, 360f), (camp.Unit, camp.Player, camp.X, camp.Z));
         Assert.DoesNotContain(Host.Units, u => u.Def == "Lost");
+
+        // Player areas are centered under the names they are built with: co-op slot 7 builds Player2.
+        Match.Lay(true);
+        Call(new RMScript(), "CreatePlayerAreas", new Class("players"), 10, false, true);
+        Assert.Equal(new[] { "Player1", "Player2" }, Host.BuiltAreas.Select(a => a.Name));
+        Assert.Equal(new[] { "Player1", "Player2" }, Host.QuestTargetPlaceAtCenter.Keys);
     }
 
     [Theory]
@@ -90,6 +96,10 @@ public class JobTests
         Assert.Empty(Named("CoopAge3"));
         Assert.Equal(4, Host.Trigger("ExtraSolo").Effects.Count(e => e.StartsWith("GrantResources(1, ") && e.EndsWith(", 1500)")));
         Assert.Contains("ModifyProtoUnit(2, Ae_Wall_Long, Hitpoints, 20000, false)", Effects("ModifyProtoUnit"));
+
+        // The solo resources go to the main player the map names.
+        RunQuest(false, Quest, "QuestID=1", "MainPlayerID=8");
+        Assert.Equal(4, Host.Trigger("ExtraSolo").Effects.Count(e => e.StartsWith("GrantResources(8, ")));
     }
 
     [Fact]
@@ -147,7 +157,7 @@ public class JobTests
     {
         Match.Lay(false);
         var script = new RMScript();
-        script.SetupFlagsUtils(4, 30, null);
+        script.SetupFlagsUtils(4, 30, new List<int> { 10 });
         script.UtilsProtectBuildingFlagWithExtraResources("ProtectWall", 900, "stone", 50, 20f, 40);
 
         Assert.Contains("PercentComplete(900, ==, 100)", Host.Trigger("UtilsFlagStartBuilding1").Conditions);
@@ -157,6 +167,10 @@ public class JobTests
         Assert.Contains("QuestObjectiveFail(4, FailProtect)", Host.Trigger("UtilsFlagFailTrack1").Effects);
         Assert.Contains("PercentDamaged(900, <=, 40)", Host.Trigger("UtilsFlagResources1").Conditions);
         Assert.Equal(new[] { "GrantResources(1, stone, 50)" }, Host.Trigger("UtilsFlagResources1").Effects);
+        // Completion or a lost building, each alone, clears the wave flag.
+        var clears = Host.Triggers.Where(t => t.Effects.SequenceEqual(new[] { "QuestVarSet(ECaptureAWave1, 0)" })).Select(t => t.Conditions.Single());
+        Assert.Contains("QuestVarCheck(ProtectWall, ==, 1)", clears);
+        Assert.Contains("QuestVarCheck(didfail, ==, 1)", clears);
     }
 
     [Fact]
@@ -184,6 +198,11 @@ public class JobTests
         Assert.Equal(new[] { "Timer(45)" }, Host.Triggers[loop].Conditions);
         Assert.Equal(new[] { "ArmyMove(3, 4, target, true, " + loop + ")" }, Host.Trigger("UtilsCA_CAMPL_1003_TRIGGER_MOVE").Effects);
         Assert.Contains("ArmyDeploy(3, 4, Pe_Inf_Guard, 200, 0, 200, 1, true)", Host.Triggers[forced].Effects);
+
+        // A forced area camp hands its loop to the move too.
+        Call(script, "Core_MakeCampInArea", 3, "Pe_Bld_Stable", "Pe_Cav_Horseman", 0f, 30f, "target", true, spawners, RandomMap.FindArea("Player3"), 0f, 0f, null, 0f, 0f, false, null, 0, -1);
+        loop = Host.Trigger("UtilsCA_CAMPA_1004_TRIGGER_LOOP").Id;
+        Assert.Equal(new[] { "ArmyMove(3, 5, target, true, " + loop + ")" }, Host.Trigger("UtilsCA_CAMPA_1004_TRIGGER_MOVE").Effects);
     }
 
     [Fact]

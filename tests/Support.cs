@@ -30,7 +30,8 @@ static class Recorded
         trigger.Effects.Select(e => Regex.Match(e, @"^ArmyDeploy\((\d+), \d+, (\w+),")).Where(m => m.Success)
             .Select(m => (int.Parse(m.Groups[1].Value), m.Groups[2].Value));
 
-    /// <summary>Calls one of the script's private methods, as Main() would.</summary>
+    /// <summary>Calls one of the script's private methods, the form with that many arguments, as Main() would.</summary>
     public static object Call(RMScript script, string method, params object[] args) =>
-        typeof(RMScript).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, args);
+        typeof(RMScript).GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
+            .Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(script, args);
 }
