@@ -713,7 +713,8 @@ public partial class RMScript : RandomMap
         foreach (var r in _allocations)
         {
             waveId ++;
-            // The wave flag clears when the objective is complete, or when the building is lost.
+            // The wave flag clears when the objective is complete, or once a protected building is
+            // lost (the shared didfail).
             CreateTrigger(t + "ConditionWave" + waveId, true, true, true, 4, false, true);
             TriggerCondition_QuestVarCheck(objectiveName, "==", 1);
             TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
