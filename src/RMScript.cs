@@ -4,7 +4,7 @@ public partial class RMScript : RandomMap
 {
     private bool isMapSkirmish;
     private bool isTerrainPickerInitalized;
-    private RMScript.TerrainData selectedData;
+    private TerrainData selectedData;
     private string region;
     private string questMapSize;
     private bool m_TODStarted;
@@ -14,8 +14,8 @@ public partial class RMScript : RandomMap
     private static string[] m_CivNameArray;
     private static Dictionary<string, int> m_COMMON_UNITS;
     private static Dictionary<string, int>[] m_CUSTOM_UNITS;
-    private static List<RMScript.FactoryTechInfo>[] m_MILITARY_FACTORIES;
-    private static List<RMScript.UnitTechInfo>[] m_MILITARY_UNITS;
+    private static List<FactoryTechInfo>[] m_MILITARY_FACTORIES;
+    private static List<UnitTechInfo>[] m_MILITARY_UNITS;
     private static string[,] m_SKIRMISH_GUARD_UNITS;
     private static string[] m_SKIRMISH_HIGH_RESOURCES_UNIT;
     private static string[] m_CONVERTING_PRIEST_UNITS;
@@ -24,9 +24,9 @@ public partial class RMScript : RandomMap
     private static string[] m_CUSTOM_SIEGE_UNIT;
     private static List<Dictionary<string, int>> m_NODE_CAPTURE_UNITS;
     private static string[] m_WALL_UNITS;
-    private static List<RMScript.MiscTechInfo>[] m_MISC_TECH;
+    private static List<MiscTechInfo>[] m_MISC_TECH;
     private static Dictionary<string, List<int>> dAdvisorList;
-    private static List<RMScript.MilestoneTechInfo>[] m_MILESTONE_TECH;
+    private static List<MilestoneTechInfo>[] m_MILESTONE_TECH;
     private bool _gtInitComplete;
     private bool _gtPreInitComplete;
     private bool m_MaxTroopCountSet;
@@ -49,108 +49,104 @@ public partial class RMScript : RandomMap
     /// <param name="questTargetClass">Class to add the placed objects to, if any.</param>
     /// <param name="clusterDistance">Distance as a fraction of a map unit for objects to be clumped together.</param>
     /// <returns>The object definitions and groupings that were created.</returns>
-    private RMScript.ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
+    private ExternalObjectSet PlaceExternalObjects(Class questTargetClass, float clusterDistance)
     {
         // Both lists are filled even for entries whose count is zero, so callers still receive
         // those definitions. Dictionary.Add throws if two external objects share a name within the
         // same type.
-        RMScript.ExternalObjectSet rmScriptExternalObjectSet = new RMScript.ExternalObjectSet();
-        rmScriptExternalObjectSet.ObjectList = new Dictionary<string, ObjectDef>();
-        rmScriptExternalObjectSet.GroupingList = new Dictionary<string, Grouping>();
-        for (int index1 = 0; index1 < this.cNumberExternalObjects; ++index1)
+        ExternalObjectSet objectSet = new ExternalObjectSet();
+        objectSet.ObjectList = new Dictionary<string, ObjectDef>();
+        objectSet.GroupingList = new Dictionary<string, Grouping>();
+        for (int i = 0; i < this.cNumberExternalObjects; ++i)
         {
-            string area_name = RandomMap.ExternObjGetArea(index1);
-            Area area1 = RandomMap.FindArea(area_name);
+            string areaName = RandomMap.ExternObjGetArea(i);
+            Area area = RandomMap.FindArea(areaName);
             // Entries whose named area does not exist, whose team is negative or whose data is
             // empty are skipped silently.
-            if (area1 != null)
+            if (area != null)
             {
-                int team = RandomMap.ExternObjGetTeam(index1);
-                if (team >= 0)
+                int player = RandomMap.ExternObjGetTeam(i);
+                if (player >= 0)
                 {
-                    int player = team;
-                    if (player >= 0)
+                    string data = RandomMap.ExternObjGetData(i);
+                    if (data != "")
                     {
-                        string data = RandomMap.ExternObjGetData(index1);
-                        if (!(data == ""))
+                        // Stays null when the area has no registered constraints, which skips
+                        // the constraint loops below.
+                        List<Constraint> constraints = null;
+                        this.mQuestTargetConstraints.TryGetValue(areaName, out constraints);
+                        bool placeAtCenter = RandomMap.ExternObjGetForceToCenter(i);
+                        // The per-area setting is consulted only when the object itself does
+                        // not force centering. A missing key leaves it false, so placement
+                        // falls back to scattering within the area.
+                        if (!placeAtCenter)
+                            this.mQuestTargetPlaceAtCenter.TryGetValue(areaName, out placeAtCenter);
+                        string type = RandomMap.ExternObjGetType(i);
+                        string name = RandomMap.ExternObjGetName(i);
+                        if (type == "proto")
                         {
-                            // Stays null when the area has no registered constraints, which skips
-                            // the constraint loops below.
-                            List<Constraint> mQuestTargetConstraint = null;
-                            this.mQuestTargetConstraints.TryGetValue(area_name, out mQuestTargetConstraint);
-                            bool flag = RandomMap.ExternObjGetForceToCenter(index1);
-                            // The per-area setting is consulted only when the object itself does
-                            // not force centering. A missing key leaves the flag false, so
-                            // placement falls back to scattering within the area.
-                            if (!flag)
-                                this.mQuestTargetPlaceAtCenter.TryGetValue(area_name, out flag);
-                            string type = RandomMap.ExternObjGetType(index1);
-                            string name = RandomMap.ExternObjGetName(index1);
-                            if (type == "proto")
+                            ObjectDef obj = new ObjectDef(name);
+                            objectSet.ObjectList.Add(name, obj);
+                            int count = RandomMap.ExternObjGetCount(i);
+                            if (count > 0)
                             {
-                                ObjectDef obj = new ObjectDef(name);
-                                rmScriptExternalObjectSet.ObjectList.Add(name, obj);
-                                int count = RandomMap.ExternObjGetCount(index1);
-                                if (count > 0)
-                                {
-                                    // The highlight is set before AddItem, so it is applied even
-                                    // if AddItem then fails.
-                                    if (RandomMap.ExternObjGetUseQuestTargetIndicator(index1))
-                                        obj.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
-                                    // Class, constraints and placement happen only when the item
-                                    // was accepted. A rejected item leaves an empty definition in
-                                    // ObjectList.
-                                    if (obj.AddItem(data, 1, clusterDistance))
-                                    {
-                                        if (questTargetClass != null)
-                                            obj.AddToClass(questTargetClass);
-                                        if (mQuestTargetConstraint != null)
-                                        {
-                                            foreach (Constraint constraint in mQuestTargetConstraint)
-                                                obj.AddConstraint(constraint);
-                                        }
-                                        // PlaceAtAreaLoc places at the area's location;
-                                        // PlaceInArea spreads the count over the area.
-                                        if (flag)
-                                            obj.PlaceAtAreaLoc(player, area1, count);
-                                        else
-                                            obj.PlaceInArea(player, area1, count);
-                                    }
-                                }
-                            }
-                            else if (type == "group")
-                            {
-                                Grouping grouping = new Grouping(name, data);
-                                grouping.SetGroupingPlaceOffMapOK(true);
-                                rmScriptExternalObjectSet.GroupingList.Add(name, grouping);
-                                int count = RandomMap.ExternObjGetCount(index1);
-                                if (count > 0)
+                                // The highlight is set before AddItem, so it is applied even
+                                // if AddItem then fails.
+                                if (RandomMap.ExternObjGetUseQuestTargetIndicator(i))
+                                    obj.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
+                                // Class, constraints and placement happen only when the item
+                                // was accepted. A rejected item leaves an empty definition in
+                                // ObjectList.
+                                if (obj.AddItem(data, 1, clusterDistance))
                                 {
                                     if (questTargetClass != null)
-                                        grouping.AddToClass(questTargetClass);
-                                    // Rotation settings are read per entry, so groupings in the
-                                    // same area can rotate differently.
-                                    GroupingRotationType rotationType = RandomMap.ExternObjGetGroupingRotationType(index1);
-                                    grouping.SetRotationType(rotationType);
-                                    bool onOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(index1);
-                                    grouping.SetRotateUnitOrientations(onOrientations);
-                                    if (mQuestTargetConstraint != null)
+                                        obj.AddToClass(questTargetClass);
+                                    if (constraints != null)
                                     {
-                                        foreach (Constraint constraint in mQuestTargetConstraint)
-                                            grouping.AddConstraint(constraint);
+                                        foreach (Constraint constraint in constraints)
+                                            obj.AddConstraint(constraint);
                                     }
-                                    if (flag)
-                                        grouping.PlaceAtAreaLoc(player, area1, count);
+                                    // PlaceAtAreaLoc places at the area's location;
+                                    // PlaceInArea spreads the count over the area.
+                                    if (placeAtCenter)
+                                        obj.PlaceAtAreaLoc(player, area, count);
                                     else
-                                        grouping.PlaceInArea(player, area1, count);
+                                        obj.PlaceInArea(player, area, count);
                                 }
+                            }
+                        }
+                        else if (type == "group")
+                        {
+                            Grouping grouping = new Grouping(name, data);
+                            grouping.SetGroupingPlaceOffMapOK(true);
+                            objectSet.GroupingList.Add(name, grouping);
+                            int count = RandomMap.ExternObjGetCount(i);
+                            if (count > 0)
+                            {
+                                if (questTargetClass != null)
+                                    grouping.AddToClass(questTargetClass);
+                                // Rotation settings are read per entry, so groupings in the
+                                // same area can rotate differently.
+                                GroupingRotationType rotationType = RandomMap.ExternObjGetGroupingRotationType(i);
+                                grouping.SetRotationType(rotationType);
+                                bool rotateOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(i);
+                                grouping.SetRotateUnitOrientations(rotateOrientations);
+                                if (constraints != null)
+                                {
+                                    foreach (Constraint constraint in constraints)
+                                        grouping.AddConstraint(constraint);
+                                }
+                                if (placeAtCenter)
+                                    grouping.PlaceAtAreaLoc(player, area, count);
+                                else
+                                    grouping.PlaceInArea(player, area, count);
                             }
                         }
                     }
                 }
             }
         }
-        return rmScriptExternalObjectSet;
+        return objectSet;
     }
 
     /// <summary>
@@ -165,10 +161,10 @@ public partial class RMScript : RandomMap
     {
         // Area names count up from 1 over only the players that actually get an area, so skipped
         // human, AI or spectator slots leave no gaps in the names.
-        int num = 1;
+        int areaNumber = 1;
         // The tile count is converted once and used as both minimum and maximum size, so every
         // player area has the same fixed size.
-        float tiles1 = RandomMap.AreaTilesToFraction(tiles);
+        float size = RandomMap.AreaTilesToFraction(tiles);
         // Starts at 1, so player index 0 never gets a player area.
         for (int iPlayer = 1; iPlayer < this.cNumberPlayers; ++iPlayer)
         {
@@ -176,10 +172,10 @@ public partial class RMScript : RandomMap
                 continue;
             if (RandomMap.IsPlayerSpectator(iPlayer))
                 continue;
-            Area area = new Area("Player" + (object)num);
-            ++num;
+            Area area = new Area("Player" + areaNumber);
+            ++areaNumber;
             area.SetAsPlayersArea(iPlayer);
-            area.SetSize(tiles1, tiles1);
+            area.SetSize(size, size);
             area.AddToClass(playerAreaClass);
             // Full coherence with exactly one blob keeps each player area a single compact patch.
             area.SetCoherence(1f);
@@ -194,7 +190,7 @@ public partial class RMScript : RandomMap
             area.Build();
             // Keyed by the area's name, which PlaceExternalObjects looks up to force centered
             // placement.
-            this.SetQuestTargetPlaceAtCenter("Player" + (object)(num - 1), true);
+            this.SetQuestTargetPlaceAtCenter("Player" + (areaNumber - 1), true);
         }
     }
 
