@@ -517,8 +517,7 @@ public partial class RMScript : RandomMap
         TriggerEffect_UnitMakeInvulnerable(unitId, "true");
         
         // normal
-        var t1 = GetTrackName(_flagId);
-        int iArmy1 = CreateArmy(1, objectiveName);
+        int iArmy = CreateArmy(1, objectiveName);
         var toGetId = CreateTrigger("UtilsFlagToGet" + _flagId, true, true, false, 4, false, true);
         // build area
         for (var i = 0; i < cNumberPlayers; i++)
@@ -532,10 +531,10 @@ public partial class RMScript : RandomMap
         var trackerId = CreateTrigger("UtilsFlagTracker" + _flagId, false, false, true);
         SetTriggerPriority(4);
         TriggerCondition_Timer(10);
-        TriggerEffect_QuestVarModify(t1, "+", 1);
+        TriggerEffect_QuestVarModify(t, "+", 1);
         // Deployment here uses a fixed "0, 0, 0" location, not an area string, because this
         // objective is built around a unit radius.
-        TriggerEffect_ArmyDeploy(1, iArmy1, t1, "0, 0, 0", 1, "false");
+        TriggerEffect_ArmyDeploy(1, iArmy, t, "0, 0, 0", 1, "false");
         // failed
         var leftAreaID = CreateTrigger("UtilsFlagLeftArea" + _flagId, false, false);
         for (var i = 0; i < cNumberPlayers; i++)
@@ -545,37 +544,34 @@ public partial class RMScript : RandomMap
                 TriggerCondition_UnitsInArea(unitId, i, "Unit", radius, "==", 0);
             }
         }
-        TriggerEffect_QuestVarSet(t1 + "LeftArea", 1);
+        TriggerEffect_QuestVarSet(t + "LeftArea", 1);
         var failID = CreateTrigger("UtilsFlagFailed" + _flagId, false, false);
         SetTriggerPriority(4);
-        TriggerCondition_QuestVarCheck(t1 + "LeftArea", "==", 1);
+        TriggerCondition_QuestVarCheck(t + "LeftArea", "==", 1);
         TriggerCondition_QuestVarCheck(objectiveName, "==", 0);
-        TriggerEffect_ArmyKill(1, iArmy1);
+        TriggerEffect_ArmyKill(1, iArmy);
         TriggerEffect_Convert(unitId, 0);
-        TriggerEffect_QuestVarSet(t1, 0);
-        TriggerEffect_QuestVarSet(t1 + "Resources", 0);
-        TriggerEffect_QuestVarSet(t1 + "CanSpawn", 0);
+        TriggerEffect_QuestVarSet(t, 0);
+        TriggerEffect_QuestVarSet(t + "Resources", 0);
+        TriggerEffect_QuestVarSet(t + "CanSpawn", 0);
         // after fail reset
         TriggerEffect_DisableTrigger(trackerId);
         TriggerEffect_FireEvent(toGetId);
         
         // start of game setup
         SwitchToTrigger(toGetId);
-        var setTeamCurrentSpycomPlayerNumber = cNumberPlayers - 1;
-        TriggerEffect_Convert(unitId, setTeamCurrentSpycomPlayerNumber);
-        // This writes t + "Resources", which is the same var name as t1 + "Resources" used by the
-        // resource trigger.
+        TriggerEffect_Convert(unitId, cNumberPlayers - 1);
         TriggerEffect_QuestVarSet(t + "Resources", 1);
         TriggerEffect_FireEvent(trackerId);
         TriggerEffect_FireEvent(failID);
         TriggerEffect_FireEvent(leftAreaID);
         
-        TriggerEffect_QuestVarSet(t1 + "LeftArea", 0);
-        TriggerEffect_QuestVarSet(t1 + "CanSpawn", 1);
+        TriggerEffect_QuestVarSet(t + "LeftArea", 0);
+        TriggerEffect_QuestVarSet(t + "CanSpawn", 1);
         
         // completed
         CreateTrigger("UtilsFlagCompletion" + _flagId, true, true);
-        TriggerCondition_QuestVarCheck(t1, ">=", _pointsNeeded);
+        TriggerCondition_QuestVarCheck(t, ">=", _pointsNeeded);
         TriggerEffect_QuestVarSet(objectiveName, 1);
         TriggerEffect_QuestVarSet(t + "Resources", 1);
         TriggerEffect_DisableTrigger(failID);
@@ -601,7 +597,7 @@ public partial class RMScript : RandomMap
         CreateTrigger("UtilsFlagResources" + _flagId, true, true, true, 4, false, false);
         // Resources flow on each timer tick while the Resources flag is 1. Failure sets it to 0,
         // and capture or completion sets it back to 1.
-        TriggerCondition_QuestVarCheck(t1 + "Resources", "==", 1);
+        TriggerCondition_QuestVarCheck(t + "Resources", "==", 1);
         TriggerCondition_Timer(howOften);
         TriggerEffect_GrantResources(1, strResource, amount);
         if (human)
@@ -623,25 +619,25 @@ public partial class RMScript : RandomMap
         foreach (var r in _allocations)
         {
             waveId ++;
-            CreateTrigger(t1 + "Condition1Wave" + waveId, true, true, true, 4, false, false);
-            TriggerCondition_QuestVarCheck(t1 + "CanSpawn", "==", 0);
-            TriggerEffect_QuestVarSet(t1 + "Wave" + waveId, 0);
+            CreateTrigger(t + "Condition1Wave" + waveId, true, true, true, 4, false, false);
+            TriggerCondition_QuestVarCheck(t + "CanSpawn", "==", 0);
+            TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
             
-            CreateTrigger(t1 + "Condition2Wave" + waveId, true, true, true, 4, false, false);
+            CreateTrigger(t + "Condition2Wave" + waveId, true, true, true, 4, false, false);
             TriggerCondition_QuestVarCheck(objectiveName, "==", 1);
-            TriggerEffect_QuestVarSet(t1 + "Wave" + waveId, 0);
+            TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
             
-            CreateTrigger(t1 + "Turn1WaveAllocation" + waveId, true, true, true, 4, false, false);
-            TriggerCondition_QuestVarCheck(t1 + "CanSpawn", "==", 1);
+            CreateTrigger(t + "Turn1WaveAllocation" + waveId, true, true, true, 4, false, false);
+            TriggerCondition_QuestVarCheck(t + "CanSpawn", "==", 1);
             TriggerCondition_QuestVarCheck(objectiveName, "==", 0);
-            TriggerCondition_QuestVarCheck(t1, ">=", r.RangeFrom);
-            TriggerCondition_QuestVarCheck(t1, "<=", r.RangeTo);
-            TriggerEffect_QuestVarSet(t1 + "Wave" + waveId, 1);
+            TriggerCondition_QuestVarCheck(t, ">=", r.RangeFrom);
+            TriggerCondition_QuestVarCheck(t, "<=", r.RangeTo);
+            TriggerEffect_QuestVarSet(t + "Wave" + waveId, 1);
             
-            CreateTrigger(t1 + "Turn2WaveAllocation" + waveId, true, true, true, 4, true, false);
-            TriggerCondition_QuestVarCheck(t1, ">=", r.RangeFrom);
-            TriggerCondition_QuestVarCheck(t1, "<=", r.RangeTo);
-            TriggerEffect_QuestVarSet(t1 + "Wave" + waveId, 0);
+            CreateTrigger(t + "Turn2WaveAllocation" + waveId, true, true, true, 4, true, false);
+            TriggerCondition_QuestVarCheck(t, ">=", r.RangeFrom);
+            TriggerCondition_QuestVarCheck(t, "<=", r.RangeTo);
+            TriggerEffect_QuestVarSet(t + "Wave" + waveId, 0);
         }
     }
 
