@@ -712,12 +712,12 @@ public partial class RMScript : RandomMap
 		)
 	{
 		int nGroupID = 0;
-		int num1 = SpawnLocList.Count;
+		int nSpawnLocCount = SpawnLocList.Count;
 		// One spawn location is picked at random, so SpawnLocList must not be empty.
-		int idx1 = RandInt(0, num1 - 1);
-		String strAttackLocation = SpawnLocList[idx1];
+		int nSpawnLocIndex = RandInt(0, nSpawnLocCount - 1);
+		String strSpawnLocation = SpawnLocList[nSpawnLocIndex];
 
-		nGroupID = Core_SpawnGroup(nDelay, nSpawnPlayer, UnitData, strAttackLocation,
+		nGroupID = Core_SpawnGroup(nDelay, nSpawnPlayer, UnitData, strSpawnLocation,
 			TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, null, null, null, -1);
 
 		// The group's trigger must be made current again, because the conditions below attach to
@@ -849,13 +849,13 @@ public partial class RMScript : RandomMap
 			// Groups are staggered by nGroupInterval. For example, nDelay 30, interval 10 and 3
 			// groups start at 30, 40 and 50.
 			float tempDelay = nDelay + nGroupInterval * i;
-			int num1 = SpawnLocList.Count;
+			int nSpawnLocCount = SpawnLocList.Count;
 			// The spawn location is drawn again for each group, so groups of one wave may start at
 			// different places.
-			int idx1 = RandInt(0, num1 - 1);
-			String strAttackLocation = SpawnLocList[idx1];
+			int nSpawnLocIndex = RandInt(0, nSpawnLocCount - 1);
+			String strSpawnLocation = SpawnLocList[nSpawnLocIndex];
 
-			nGroupID = Core_SpawnGroup(tempDelay, nPlayer, UnitData, strAttackLocation,
+			nGroupID = Core_SpawnGroup(tempDelay, nPlayer, UnitData, strSpawnLocation,
 				TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, null, null, null, PredefinedArmyID);
 		}
 
@@ -871,11 +871,11 @@ public partial class RMScript : RandomMap
 		for (int i = 0; i < nGroupCount; ++i)
 		{
 			float tempDelay = nDelay + nGroupInterval * i;
-			int num1 = SpawnLocList.Count;
-			int idx1 = RandInt(0, num1 - 1);
-			String strAttackLocation = SpawnLocList[idx1];
+			int nSpawnLocCount = SpawnLocList.Count;
+			int nSpawnLocIndex = RandInt(0, nSpawnLocCount - 1);
+			String strSpawnLocation = SpawnLocList[nSpawnLocIndex];
 
-			nGroupID = Core_SpawnGroup(tempDelay, nPlayer, UnitData, strAttackLocation,
+			nGroupID = Core_SpawnGroup(tempDelay, nPlayer, UnitData, strSpawnLocation,
 				TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, null, null, null, PredefinedArmyID);
 
 			// The callback gets each group's ID right after that group is created, before the next
@@ -914,19 +914,19 @@ public partial class RMScript : RandomMap
 		// The spawned group is a single transport, and UnitData is passed along as its cargo.
 		TransportData.Add(new UnitDataSet(strTransportType, 1));
 
-		int num1 = SpawnLocList.Count;
-		int idx1 = RandInt(0, num1 - 1);
-		String strAttackLocation = SpawnLocList[idx1];
-		int num2 = TargetLocList.Count;
-		// The last entry of TargetLocList is used as strTargetLocation, while the whole list is
-		// still passed on. TargetLocList, SpawnLocList and AttackLocList must all be non-empty.
-		String strTargetLocation = TargetLocList[num2 - 1];
-		int num3 = AttackLocList.Count;
-		int idx3 = RandInt(0, num3 - 1);
-		// The pick-up location is drawn at random from AttackLocList.
-		String PickUpLocation = AttackLocList[idx3];
+		int nSpawnLocCount = SpawnLocList.Count;
+		int nSpawnLocIndex = RandInt(0, nSpawnLocCount - 1);
+		String strSpawnLocation = SpawnLocList[nSpawnLocIndex];
+		int nTargetLocCount = TargetLocList.Count;
+		// The last entry of TargetLocList is the drop location, while the whole list is still
+		// passed on. TargetLocList, SpawnLocList and AttackLocList must all be non-empty.
+		String strDropLocation = TargetLocList[nTargetLocCount - 1];
+		int nAttackLocCount = AttackLocList.Count;
+		int nAttackLocIndex = RandInt(0, nAttackLocCount - 1);
+		// The cargo's attack location is drawn at random from AttackLocList.
+		String strAttackLocation = AttackLocList[nAttackLocIndex];
 
-		return Core_SpawnGroup(nDelay, nPlayer, TransportData, strAttackLocation, TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, UnitData, strTargetLocation, PickUpLocation, -1);
+		return Core_SpawnGroup(nDelay, nPlayer, TransportData, strSpawnLocation, TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, UnitData, strDropLocation, strAttackLocation, -1);
 	}
 
 	#endregion WAVE UTILITIES
