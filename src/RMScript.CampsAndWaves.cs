@@ -477,7 +477,7 @@ public partial class RMScript : RandomMap
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
 
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
 		TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, currentTriggerLoc, 1, kTRUE);
@@ -641,9 +641,9 @@ public partial class RMScript : RandomMap
 			TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
 		}
 
-		// Every camp stops spawning once the player's population reaches 180, or once the quest
-		// var ATTACK_COMPLETE is non-zero.
-		TriggerCondition_PlayerPopulation(playerID, "<", 180);
+		// Every camp stops spawning once the player's population reaches m_MaxPopAllowed, or once
+		// the quest var ATTACK_COMPLETE is non-zero.
+		TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
 		TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
 
 		// Each firing deploys one unit at the factory's position, or at the converted location
