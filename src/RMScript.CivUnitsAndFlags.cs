@@ -449,8 +449,8 @@ public partial class RMScript : RandomMap
         
         // completed
         CreateTrigger("UtilsFlagCompletion" + _flagId, true, true);
-        // Completion disables the failure watchers before the tracker is fired once more. The
-        // shown code does not re-enable them.
+        // Completion disables the failure watchers before the tracker is fired once more. Nothing
+        // re-enables them.
         TriggerCondition_QuestVarCheck(t, ">=", _pointsNeeded);
         TriggerEffect_QuestVarSet(objectiveName, 1);
         TriggerEffect_DisableTrigger(failID);

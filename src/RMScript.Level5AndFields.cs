@@ -13,15 +13,15 @@ public partial class RMScript : RandomMap
         BattleOfThySpawnAttack(playerId,
             new List<UnitDataSet>()
             {
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Early),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 ),
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Early),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 ),
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Early),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 )
@@ -36,11 +36,11 @@ public partial class RMScript : RandomMap
         BattleOfThySpawnAttack(playerId,
             new List<UnitDataSet>()
             {
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Mid),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 ),
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Mid),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 )
@@ -51,16 +51,15 @@ public partial class RMScript : RandomMap
             GetWaveVariable(flagId, 5)
         );
 
-        // The late wave passes the largest float argument, 40, against 15 and 20 for the earlier
-        // waves.
+        // The late wave loops every 40, against 15 and 20 for the earlier waves.
         BattleOfThySpawnAttack(playerId,
             new List<UnitDataSet>()
             {
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Late),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 ),
-                new RMScript.UnitDataSet(
+                new UnitDataSet(
                     GetRandomUnit(playerId, EnumGameOfUnit.Late),
                     !isCoop ? RandInt(3, 5) : RandInt(5, 7)
                 )

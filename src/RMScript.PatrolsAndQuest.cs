@@ -215,7 +215,7 @@ public partial class RMScript : RandomMap
         throw new Exception("Invalid EnemyTeamID");
       }
     }
-    catch (Exception exc)
+    catch (Exception)
     {
       Info("There wasn't a vaild EnemyTeamID");
       SetupAiEnemy(bIsREPEAT, bIsELITE, bIsLEGENDARY, 1);
