@@ -3,7 +3,7 @@ using System.Linq;
 using RandomMapBuilder;
 using static Recorded;
 
-/// <summary>The rules the jobs rest on: random units, civ helpers, waves, unit stats, tiers.</summary>
+/// <summary>The rules the script rests on: random units, civ helpers, waves, unit stats, tiers.</summary>
 public class HelperTests
 {
     /// <summary>The units of each player's deploy triggers for that wave level, over several maps.</summary>

@@ -4,8 +4,8 @@ using System.Linq;
 using RandomMapBuilder;
 using static Recorded;
 
-/// <summary>One test a job, through RMScript as the engine drives it.</summary>
-public class JobTests
+/// <summary>One test for each thing the script does, through RMScript as the engine drives it.</summary>
+public class ScriptTests
 {
     [Fact]
     public void MainBuildsTheQuestAndRefusesWithoutScenarioOrQuest()
@@ -85,7 +85,7 @@ public class JobTests
     [Fact]
     public void CoopAgesUpTheCoopPlayerAndSoloGetsResources()
     {
-        // Egypt's age II and III techs (row 1 of m_TechData_Age); the slip asked for ages I and II.
+        // Egypt's age II and III techs (row 1 of m_TechData_Age).
         RunQuest(true, Quest, "QuestID=1", "IsLEGENDARY=true");
         Assert.Equal(new[] { "SetTechStatus(7, 110, 2)", "SetTechStatus(7, 111, 2)" }, Host.Trigger("CoopAge3").Effects);
         Assert.Empty(Named("ExtraSolo"));
