@@ -6,7 +6,7 @@ public partial class RMScript : RandomMap
     /// Sends three waves at the flagged area: early, then mid, then late units. Each group's size
     /// is drawn from RandInt(3, 5), or RandInt(5, 7) in co-op.
     /// </summary>
-    private void Level5Spawns(int playerId, string area, string flagName, int flagId, bool isCoop)
+    private void Level5Spawns(int playerId, string spawnLocation, string flagLocation, int flagId, bool isCoop)
     {
         // Each entry calls GetRandomUnit on its own, so two groups in one wave can get the same
         // unit type.
@@ -27,8 +27,8 @@ public partial class RMScript : RandomMap
                 )
             },
             15.0f,
-            area,
-            flagName,
+            spawnLocation,
+            flagLocation,
             GetWaveVariable(flagId, 5)
         );
 
@@ -46,8 +46,8 @@ public partial class RMScript : RandomMap
                 )
             },
             20.0f,
-            area,
-            flagName,
+            spawnLocation,
+            flagLocation,
             GetWaveVariable(flagId, 5)
         );
 
@@ -65,8 +65,8 @@ public partial class RMScript : RandomMap
                 )
             },
             40.0f,
-            area,
-            flagName,
+            spawnLocation,
+            flagLocation,
             GetWaveVariable(flagId, 5)
         );
     }

@@ -760,7 +760,7 @@ public override void Main()
   /// deploy trigger, so the deploy fires only when the quest variable stopWave equals 1.
   /// </summary>
   private void BattleOfThySpawnAttack(int playerId, List<UnitDataSet> unitList,
-    float waveInterval, string spawnLocation, string whichFlag, string stopWave)
+    float waveInterval, string spawnLocation, string flagLocation, string stopWave)
   {
     UtilsWA_ConditionalSpawnPatrolLoop(10f, playerId, unitList, 1, 0f,
       deployTriggerId =>
@@ -769,49 +769,49 @@ public override void Main()
         TriggerCondition_QuestVarCheck(stopWave, "==", 1);
       },
       new List<string> { spawnLocation },
-      new List<string> { whichFlag }, waveInterval);
+      new List<string> { flagLocation }, waveInterval);
   }
 
-  private void Level1Spawns(int playerId, string area, string flagName, int flagId, bool isCoop)
+  private void Level1Spawns(int playerId, string spawnLocation, string flagLocation, int flagId, bool isCoop)
   {
     // Co-op groups are 2 larger. For example, level 1 sends 4 to 6 units in co-op and 2 to 4 solo.
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(4, 6) : RandInt(2, 4)) },
-      15, area, flagName, GetWaveVariable(flagId, 1));
+      15, spawnLocation, flagLocation, GetWaveVariable(flagId, 1));
   }
 
-  private void Level2Spawns(int playerId, string area, string flagName, int flagId, bool isCoop)
+  private void Level2Spawns(int playerId, string spawnLocation, string flagLocation, int flagId, bool isCoop)
   {
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(4, 6) : RandInt(2, 4)),
         new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(4, 6) : RandInt(2, 4)) },
-      15, area, flagName, GetWaveVariable(flagId, 2));
+      15, spawnLocation, flagLocation, GetWaveVariable(flagId, 2));
   }
 
-  private void Level3Spawns(int playerId, string area, string flagName, int flagId, bool isCoop)
+  private void Level3Spawns(int playerId, string spawnLocation, string flagLocation, int flagId, bool isCoop)
   {
     // From level 3 on, a second wave of mid units loops every 20, sharing the level's wave
     // variable.
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(7, 9) : RandInt(5, 7)), new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(7, 9) : RandInt(5, 7)) },
-      15, area, flagName, GetWaveVariable(flagId, 3));
+      15, spawnLocation, flagLocation, GetWaveVariable(flagId, 3));
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Mid), isCoop ? RandInt(7, 9) : RandInt(5, 7)) },
-      20, area, flagName, GetWaveVariable(flagId, 3));
+      20, spawnLocation, flagLocation, GetWaveVariable(flagId, 3));
   }
 
-  private void Level4Spawns(int playerId, string area, string flagName, int flagId, bool isCoop)
+  private void Level4Spawns(int playerId, string spawnLocation, string flagLocation, int flagId, bool isCoop)
   {
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(8, 11) : RandInt(6, 9)),
         new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Early), isCoop ? RandInt(8, 11) : RandInt(6, 9)) },
-      15, area, flagName, GetWaveVariable(flagId, 4));
+      15, spawnLocation, flagLocation, GetWaveVariable(flagId, 4));
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Mid), isCoop ? RandInt(6, 9) : RandInt(4, 7)) },
-      20, area, flagName, GetWaveVariable(flagId, 4));
+      20, spawnLocation, flagLocation, GetWaveVariable(flagId, 4));
     // Late units loop every 25 in the smallest groups: 1 to 3 solo, 3 to 5 in co-op.
     BattleOfThySpawnAttack(playerId,
       new List<UnitDataSet> { new UnitDataSet(GetRandomUnit(playerId, EnumGameOfUnit.Late), isCoop ? RandInt(3, 5) : RandInt(1, 3)) },
-      25, area, flagName, GetWaveVariable(flagId, 4));
+      25, spawnLocation, flagLocation, GetWaveVariable(flagId, 4));
   }
 }
